@@ -12,7 +12,6 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using HttpTrade.Zenvovel.MEBS.Lib;
-using Org.Mentalis.Network.ProxySocket;
 using PluginInterface;
 using ToolsLibrary;
 
@@ -3731,19 +3730,23 @@ namespace SysFrame
         private void tbTestSpeed_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Switching tabs re-highlights the checked row of the tab shown, so what is saved
-            // matches the checkbox.
+            // matches the checkbox. A grid shown for the first time binds its table anew and
+            // loses its column texts, so they are set again.
             try
             {
                 if (this.tbTestSpeed.SelectedTab.Name.Equals(this.tp_moneysetup.Name))
                 {
+                    SetTestSpeedOtherColText();
                     SelectCheckedRow(dv_testspeedmoney);
                 }
                 else if (this.tbTestSpeed.SelectedTab.Name.Equals(this.tp_messagesetup.Name))
                 {
+                    SetTestSpeedMessageColText();
                     SelectCheckedRow(dv_testspeedmessage);
                 }
                 else if (this.tbTestSpeed.SelectedTab.Name.Equals(this.tp_reportsetup.Name))
                 {
+                    SetTestSpeedReportColText();
                     SelectCheckedRow(dv_testspeedreport);
                 }
                 else
@@ -4037,10 +4040,9 @@ namespace SysFrame
                     // The ID is saved, not the row position, so a grid sorted by speed still
                     // stores the right server.
                     serverVal = dv_testspeed.SelectedRows[0].Cells["ID"].Value.ToString();
-                    // Value format is "environment:ID", for example "DefaultEnvironment:2". The
-                    // loaders read the choice back through the key
-                    // CurTelComServerNo_<environment>.
-                    Global.Plugins.ConfigurationInfo.updateValue("Systems", "CurTelComServerNo", string.Format("{0}:{1}", szEnvironmentKey, serverVal));
+                    // Saved as the ID under CurTelComServerNo_<environment>, for example
+                    // CurTelComServerNo_DefaultEnvironment = 2, the key the loaders read back.
+                    Global.Plugins.ConfigurationInfo.updateValue("Systems", string.Format("{0}_{1}", "CurTelComServerNo", szEnvironmentKey), serverVal);
                 }
                 // With the version at error, InitPage emptied the three secondary grids. Nothing
                 // is written for them then, and their stored choices are kept.
@@ -4049,17 +4051,17 @@ namespace SysFrame
                     if (dv_testspeedmoney.SelectedRows.Count > 0)
                     {
                         serverVal = dv_testspeedmoney.SelectedRows[0].Cells["ID"].Value.ToString();
-                        Global.Plugins.ConfigurationInfo.updateValue("Systems", "CurTelComServerNoMoney", string.Format("{0}:{1}", szEnvironmentKey, serverVal));
+                        Global.Plugins.ConfigurationInfo.updateValue("Systems", string.Format("{0}_{1}", "CurTelComServerNoMoney", szEnvironmentKey), serverVal);
                     }
                     if (dv_testspeedmessage.SelectedRows.Count > 0)
                     {
                         serverVal = dv_testspeedmessage.SelectedRows[0].Cells["ID"].Value.ToString();
-                        Global.Plugins.ConfigurationInfo.updateValue("Systems", "CurTelComServerNoMessage", string.Format("{0}:{1}", szEnvironmentKey, serverVal));
+                        Global.Plugins.ConfigurationInfo.updateValue("Systems", string.Format("{0}_{1}", "CurTelComServerNoMessage", szEnvironmentKey), serverVal);
                     }
                     if (dv_testspeedreport.SelectedRows.Count > 0)
                     {
                         serverVal = dv_testspeedreport.SelectedRows[0].Cells["ID"].Value.ToString();
-                        Global.Plugins.ConfigurationInfo.updateValue("Systems", "CurTelComServerNoReport", string.Format("{0}:{1}", szEnvironmentKey, serverVal));
+                        Global.Plugins.ConfigurationInfo.updateValue("Systems", string.Format("{0}_{1}", "CurTelComServerNoReport", szEnvironmentKey), serverVal);
                     }
                 }
             }

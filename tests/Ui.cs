@@ -1,0 +1,178 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace SysFrame.Tests
+{
+    /// <summary>
+    /// Runs forms as a user would: their message loop, their private controls, the mouse on a grid
+    /// row, message boxes; loads the shipped settings and plugin configs; runs the stand-in server.
+    /// </summary>
+    static class Ui
+    {
+        public static readonly string Dir = AppDomain.CurrentDomain.BaseDirectory;
+
+        private const BindingFlags ANY = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
+        private static HashSet<Form> s_closedBoxes = new HashSet<Form>();
+
+        /// <summary>
+        /// Runs this thread's message loop until the condition holds; false when the time is up.
+        /// </summary>
+        public static bool WaitUntil(Func<bool> cond, int iMs = 15000)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(iMs);
+            while (!cond())
+            {
+                if (DateTime.Now > end)
+                {
+                    return false;
+                }
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return true;
+        }
+
+        public static T Get<T>(object o, string szName)
+        {
+            return (T)o.GetType().GetField(szName, ANY).GetValue(o);
+        }
+
+        public static object Call(object o, string szName, params object[] args)
+        {
+            Type type = o as Type ?? o.GetType();
+            return type.GetMethod(szName, ANY).Invoke(o is Type ? null : o, args);
+        }
+
+        /// <summary>
+        /// A press and release of the mouse button on the server name of the row.
+        /// </summary>
+        public static void Press(DataGridView dgv, int iRow, MouseButtons button = MouseButtons.Left)
+        {
+            System.Drawing.Rectangle rect = dgv.GetCellDisplayRectangle(dgv.Columns["ServerName"].Index, iRow, false);
+            MouseEventArgs e = new MouseEventArgs(button, 1, rect.X + 5, rect.Y + 5, 0);
+            Call(dgv, "OnMouseDown", e);
+            Call(dgv, "OnMouseUp", e);
+        }
+
+        public static void DoubleClick(DataGridView dgv, int iRow)
+        {
+            Call(dgv, "OnCellDoubleClick", new DataGridViewCellEventArgs(2, iRow));
+        }
+
+        public static string[] Column(DataGridView dgv, string szColumn)
+        {
+            return dgv.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[szColumn].Value)).ToArray();
+        }
+
+        public static bool[] Checks(DataGridView dgv)
+        {
+            return dgv.Rows.Cast<DataGridViewRow>().Select(r => (bool)r.Cells["select"].Value).ToArray();
+        }
+
+        /// <summary>
+        /// Loads a copy of the shipped Settings.xml, with the entries given as key, value pairs
+        /// (null drops one), and the shipped plugin configs, as the start does. Returns the copy.
+        /// </summary>
+        public static string LoadSettings(params string[] vEntries)
+        {
+            XmlDocument xDoc = new XmlDocument();
+            xDoc.Load(Path.Combine(Dir, "Settings.xml"));
+            XmlNode xSystems = xDoc.SelectSingleNode("Configuration/Systems");
+            for (int i = 0; i < vEntries.Length; i += 2)
+            {
+                XmlElement elm = (XmlElement)xSystems.SelectSingleNode("add[@key='" + vEntries[i] + "']");
+                if (vEntries[i + 1] == null)
+                {
+                    xSystems.RemoveChild(elm);
+                }
+                else
+                {
+                    elm.SetAttribute("value", vEntries[i + 1]);
+                }
+            }
+            string szFile = Path.Combine(Path.GetTempPath(), "SysFrame-" + Guid.NewGuid().ToString("N") + ".xml");
+            xDoc.Save(szFile);
+            Global.cProperties.Load(szFile);
+            Global.Plugins.LoadConfigInfo(Path.Combine(Dir, "Plugins"));
+            GlobalInfo.g_oServerVersion.enumVersion = emServerProtocolVersion.error;
+            GlobalInfo.g_oWebProxy = null;
+            return szFile;
+        }
+
+        /// <summary>
+        /// The stand-in trade and announcement server on the ports of the shipped configs.
+        /// </summary>
+        public static StandInServer.StandInServer StartStandIn(int iVersion, string szDataFile = "announcements.xml")
+        {
+            StandInServer.StandInServer oServer = new StandInServer.StandInServer(iVersion, Path.Combine(Dir, szDataFile));
+            oServer.Start(new int[] { 17001, 17002, 17003, 17004, 17080 });
+            return oServer;
+        }
+
+        /// <summary>
+        /// The message boxes open now, of any thread, as "caption|text"; each is closed.
+        /// </summary>
+        public static List<string> CloseMessageBoxes()
+        {
+            List<string> listBoxes = new List<string>();
+            foreach (Form oForm in Application.OpenForms.Cast<Form>().ToArray())
+            {
+                if (oForm.GetType().Name == "MessageBoxForm" && s_closedBoxes.Add(oForm))
+                {
+                    listBoxes.Add(oForm.Text + "|" + Get<string>(oForm, "msgbox_text"));
+                    oForm.BeginInvoke(new MethodInvoker(oForm.Close));
+                }
+            }
+            return listBoxes;
+        }
+
+        /// <summary>
+        /// Runs the action while a timer of this thread closes each message box it opens;
+        /// returns those boxes.
+        /// </summary>
+        public static List<string> WithBoxesClosed(Action action)
+        {
+            List<string> listBoxes = new List<string>();
+            using (System.Windows.Forms.Timer oTimer = new System.Windows.Forms.Timer())
+            {
+                oTimer.Interval = 50;
+                oTimer.Tick += delegate { listBoxes.AddRange(CloseMessageBoxes()); };
+                oTimer.Start();
+                action();
+            }
+            return listBoxes;
+        }
+
+        /// <summary>
+        /// Runs the action while a timer of this thread handles each form of type T that opens.
+        /// </summary>
+        public static void WhenShown<T>(Action<T> handle, Action action) where T : Form
+        {
+            using (System.Windows.Forms.Timer oTimer = new System.Windows.Forms.Timer())
+            {
+                oTimer.Interval = 50;
+                oTimer.Tick += delegate
+                {
+                    T oForm = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                    if (oForm != null)
+                    {
+                        oTimer.Stop();
+                        handle(oForm);
+                    }
+                };
+                oTimer.Start();
+                action();
+            }
+        }
+    }
+}
