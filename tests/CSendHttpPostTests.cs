@@ -4,25 +4,22 @@ using Xunit;
 
 namespace SysFrame.Tests
 {
-    public class CSendHttpPostTests
+    public class CSendHttpPostTests : UiTest
     {
         [Fact]
         public void SendHttpWebPost_ReturnsTheReply_OrFalseWithTheReason()
         {
             Ui.LoadSettings();
-            StandInServer.StandInServer oServer = Ui.StartStandIn(3);
-            string szReply, szError;
-            try
-            {
-                Assert.True(CSendHttpPost.GetInstance().SendHttpWebPost("http://127.0.0.1:17001/version", "", out szReply, out szError));
-                Assert.Equal("version3", szReply);
-                Assert.Equal("", szError);
-            }
-            finally
-            {
-                oServer.Stop();
-            }
-            Assert.False(CSendHttpPost.GetInstance().SendHttpWebPost("http://127.0.0.1:17001/version", "", out szReply, out szError));
+            Ui.StandIn(3);
+            string szReply = null, szError = null;
+            bool bSent = false;
+            Ui.OnOwnThread(() => bSent = CSendHttpPost.GetInstance().SendHttpWebPost("http://127.0.0.1:17001/version", "", out szReply, out szError));
+            Assert.True(bSent);
+            Assert.Equal("version3", szReply);
+            Assert.Equal("", szError);
+
+            Ui.OnOwnThread(() => bSent = CSendHttpPost.GetInstance().SendHttpWebPost("http://127.0.0.1:17009/version", "", out szReply, out szError));
+            Assert.False(bSent);
             Assert.Equal("", szReply);
             Assert.NotEqual("", szError);
         }
@@ -33,17 +30,14 @@ namespace SysFrame.Tests
             Ui.LoadSettings();
             StringWriter oRequests = new StringWriter();
             Console.SetOut(TextWriter.Synchronized(oRequests));
-            StandInServer.StandInServer oServer = Ui.StartStandIn(1);
-            try
-            {
-                string szError;
-                Assert.True(CSendHttpPost.GetInstance().AsyncSendHttpWebPost("http://127.0.0.1:17080/announce", "<request>async</request>", out szError));
-                Assert.True(Ui.WaitUntil(() => oRequests.ToString().Contains("POST /announce <request>async</request>")));
-            }
-            finally
-            {
-                oServer.Stop();
-            }
+            Ui.StandIn(1);
+            string szError = null;
+            bool bStarted = false;
+            Ui.OnOwnThread(() => bStarted = CSendHttpPost.GetInstance().AsyncSendHttpWebPost("http://127.0.0.1:17080/announce", "<request>async</request>", out szError));
+            Assert.True(bStarted);
+            Assert.True(Ui.WaitUntil(() => oRequests.ToString().Contains("POST /announce <request>async</request>")));
+            // The reply is read to the end and the connection let go.
+            Assert.True(Ui.WaitUntil(() => System.Net.ServicePointManager.FindServicePoint(new Uri("http://127.0.0.1:17080/")).CurrentConnections == 0));
         }
     }
 }

@@ -7,38 +7,38 @@ using Xunit;
 
 namespace SysFrame.Tests
 {
-    public class EmergencyProclamationTests : IDisposable
+    public class EmergencyProclamationTests : UiTest
     {
         private const string URL = "http://127.0.0.1:17080/announce";
-
-        private StandInServer.StandInServer m_oServer;
-
-        public void Dispose()
-        {
-            if (m_oServer != null)
-            {
-                m_oServer.Stop();
-            }
-        }
 
         private static string Text(EmergencyProclamationForm form, string szControl)
         {
             return (string)form.Invoke(new Func<string>(() => Ui.Get<Control>(form, szControl).Text));
         }
 
-        private static void Click(EmergencyProclamationForm form, string szButton)
+        /// <summary>
+        /// A click takes the focus to the button, as the mouse does, then presses it.
+        /// </summary>
+        public static void Click(EmergencyProclamationForm form, string szButton)
         {
-            form.Invoke(new MethodInvoker(Ui.Get<Button>(form, szButton).PerformClick));
+            Button oButton = Ui.Get<Button>(form, szButton);
+            form.BeginInvoke(new MethodInvoker(() =>
+            {
+                oButton.Focus();
+                oButton.PerformClick();
+            }));
         }
 
         [Fact]
         public void Announcements_ShowOnePageEach_WithPreviousNextAndClose()
         {
             Ui.LoadSettings();
-            m_oServer = Ui.StartStandIn(1);
+            Ui.StandIn(1);
             EmergencyProclamationForm form = new EmergencyProclamationForm(URL, true);
             form.Instance();
-            Assert.True(Ui.WaitUntil(() => form.Visible && EmergencyProclamationForm.s_bShowEmergencyProclamation));
+            // Load has filled the page once the timer has made the dialog opaque.
+            Assert.True(Ui.WaitUntil(() => form.Visible && form.Opacity == 1));
+            Assert.True(EmergencyProclamationForm.s_bShowEmergencyProclamation);
             Assert.Equal("1/3", Text(form, "lb_page"));
             Assert.Equal("系统升级通知", Text(form, "lb_text_title"));
             Assert.Equal("系统管理员", Text(form, "lb_Text_operator"));
@@ -68,15 +68,14 @@ namespace SysFrame.Tests
             Ui.LoadSettings();
             string szNone = Path.Combine(Path.GetTempPath(), "SysFrame-none.xml");
             File.WriteAllText(szNone, "<announcements />");
-            m_oServer = Ui.StartStandIn(1, szNone);
+            Ui.StandIn(1, szNone);
             EmergencyProclamationForm form = new EmergencyProclamationForm(URL, true);
             form.Instance();
             Assert.True(Ui.Get<Thread>(form, "m_thSendData").Join(10000));
             Assert.False(form.Visible);
 
-            m_oServer.Stop();
             long lLog = File.Exists("SysFrame.log") ? new FileInfo("SysFrame.log").Length : 0;
-            form = new EmergencyProclamationForm(URL, true);
+            form = new EmergencyProclamationForm("http://127.0.0.1:17009/announce", true);
             form.Instance();
             Assert.True(Ui.Get<Thread>(form, "m_thSendData").Join(10000));
             Assert.False(form.Visible);

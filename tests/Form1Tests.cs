@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SysFrame.Tests
 {
-    public class Form1Tests
+    public class Form1Tests : UiTest
     {
         [Fact]
         public void CopyDataSentToThisProcess_IsShownByForm1()

@@ -9,19 +9,8 @@ using Xunit;
 
 namespace SysFrame.Tests
 {
-    public class SetNetWorkTests : IDisposable
+    public class SetNetWorkTests : UiTest
     {
-        private StandInServer.StandInServer m_oServer;
-
-        public void Dispose()
-        {
-            if (m_oServer != null)
-            {
-                m_oServer.Stop();
-            }
-            File.Delete("Proxy.ini");
-        }
-
         private static SetNetWork Open()
         {
             SetNetWork dlg = new SetNetWork();
@@ -89,7 +78,7 @@ namespace SysFrame.Tests
         public void SpeedTest_TimesListeningServers_FailsDeadOnes_CompatibilityModeProbesPortOnly()
         {
             Ui.LoadSettings();
-            m_oServer = Ui.StartStandIn(1);
+            Ui.StandIn(1);
             using (SetNetWork dlg = Open())
             {
                 string[] vSpeed = SpeedTest(dlg, "dv_testspeed", "lc_loadtrade");
@@ -110,7 +99,7 @@ namespace SysFrame.Tests
         public void SpeedTest_OnTheTabsFilledByTheVersionCheck()
         {
             Ui.LoadSettings();
-            m_oServer = Ui.StartStandIn(1);
+            Ui.StandIn(1);
             using (SetNetWork dlg = Open())
             {
                 PressTrade(dlg, 0);
@@ -134,7 +123,7 @@ namespace SysFrame.Tests
         public void SortByResponse_OrdersByMeasuredTime_AndKeepsTheCheckedRowHighlighted()
         {
             Ui.LoadSettings();
-            m_oServer = Ui.StartStandIn(1);
+            Ui.StandIn(1);
             using (SetNetWork dlg = Open())
             {
                 DataGridView dgv = Grid(dlg, "dv_testspeed");
@@ -156,7 +145,7 @@ namespace SysFrame.Tests
         public void PressOnTradeServer_LoadsTheOtherTabsForItsProtocolVersion()
         {
             Ui.LoadSettings();
-            m_oServer = Ui.StartStandIn(1);
+            Ui.StandIn(1);
             using (SetNetWork dlg = Open())
             {
                 PressTrade(dlg, 1);
@@ -166,8 +155,7 @@ namespace SysFrame.Tests
                 Assert.Equal(new[] { "公告一线", "公告二线", "公告备用线" }, Ui.Column(Grid(dlg, "dv_testspeedmessage"), "ServerName"));
                 Assert.Equal(new[] { "报表一线", "报表二线", "报表备用线" }, Ui.Column(Grid(dlg, "dv_testspeedreport"), "ServerName"));
 
-                m_oServer.Stop();
-                m_oServer = Ui.StartStandIn(2);
+                Ui.StandIn(2);
                 PressTrade(dlg, 0);
                 Assert.Equal(new[] { "出入金新一线", "出入金新二线", "出入金新备用线" }, Ui.Column(Grid(dlg, "dv_testspeedmoney"), "ServerName"));
                 Assert.Equal(new[] { "公告新一线", "公告新二线", "公告新备用线" }, Ui.Column(Grid(dlg, "dv_testspeedmessage"), "ServerName"));
@@ -179,7 +167,7 @@ namespace SysFrame.Tests
         public void PressOnDeadTradeServer_ShowsTheReason_EmptiesTheTabs_AndEnablesTheControls()
         {
             Ui.LoadSettings();
-            m_oServer = Ui.StartStandIn(1);
+            Ui.StandIn(1);
             using (SetNetWork dlg = Open())
             {
                 PressTrade(dlg, 1);
@@ -202,7 +190,7 @@ namespace SysFrame.Tests
         public void ClickOrDoubleClick_ChecksTheServerAlone_AndTheTabShownHighlightsIt()
         {
             Ui.LoadSettings();
-            m_oServer = Ui.StartStandIn(1);
+            Ui.StandIn(1);
             using (SetNetWork dlg = Open())
             {
                 PressTrade(dlg, 0);
@@ -226,7 +214,7 @@ namespace SysFrame.Tests
         public void Apply_WritesTheChoices_WhichTheNextOpeningAndTheNextRunShow()
         {
             string szFile = Ui.LoadSettings("CurTelComServerNo_DefaultEnvironment", null, "CurTelComServerNoMessage_DefaultEnvironment", null);
-            m_oServer = Ui.StartStandIn(1);
+            Ui.StandIn(1);
             using (SetNetWork dlg = Open())
             {
                 PressTrade(dlg, 1);
@@ -259,7 +247,7 @@ namespace SysFrame.Tests
         public void Ok_SavesAndCloses_Cancel_ClosesWithoutSaving()
         {
             string szFile = Ui.LoadSettings();
-            m_oServer = Ui.StartStandIn(1);
+            Ui.StandIn(1);
             SetNetWork dlg = Open();
             PressTrade(dlg, 1);
             Ui.Get<Button>(dlg, "btCancel").PerformClick();
@@ -280,7 +268,7 @@ namespace SysFrame.Tests
         public void ProxyButton_AChangeRebuildsTheProxyAndRechecksTheVersion_CancelChangesNothing()
         {
             Ui.LoadSettings();
-            m_oServer = Ui.StartStandIn(1);
+            Ui.StandIn(1);
             StringWriter oRequests = new StringWriter();
             Console.SetOut(TextWriter.Synchronized(oRequests));
             using (SetNetWork dlg = Open())
@@ -306,7 +294,9 @@ namespace SysFrame.Tests
 
                 // The next post goes to the proxy, which the stand-in server is.
                 string szReply, szError;
-                Assert.True(CSendHttpPost.GetInstance().SendHttpWebPost("http://announce.sysframe.test/announce", "via proxy", out szReply, out szError));
+                bool bSent = false;
+                Ui.OnOwnThread(() => bSent = CSendHttpPost.GetInstance().SendHttpWebPost("http://announce.sysframe.test/announce", "via proxy", out szReply, out szError));
+                Assert.True(bSent);
                 Assert.Contains("POST http://announce.sysframe.test/announce via proxy", oRequests.ToString());
 
                 dlg.isUpdate = false;

@@ -13,6 +13,23 @@ using Xunit;
 namespace SysFrame.Tests
 {
     /// <summary>
+    /// Each test ends with no form or message box open and no Proxy.ini, whether it passed or
+    /// not.
+    /// </summary>
+    public abstract class UiTest : IDisposable
+    {
+        public void Dispose()
+        {
+            foreach (Form oForm in Application.OpenForms.Cast<Form>().ToArray())
+            {
+                oForm.BeginInvoke(new MethodInvoker(oForm.Close));
+            }
+            Ui.WaitUntil(() => Application.OpenForms.Count == 0, 5000);
+            File.Delete("Proxy.ini");
+        }
+    }
+
+    /// <summary>
     /// Runs forms as a user would: their message loop, their private controls, the mouse on a grid
     /// row, message boxes; loads the shipped settings and plugin configs; runs the stand-in server.
     /// </summary>
@@ -40,6 +57,32 @@ namespace SysFrame.Tests
                 Thread.Sleep(20);
             }
             return true;
+        }
+
+        /// <summary>
+        /// Runs the action on a thread of its own, as the program makes its posts, not on the
+        /// test runner's thread.
+        /// </summary>
+        public static void OnOwnThread(Action action)
+        {
+            Exception error = null;
+            Thread oThread = new Thread(() =>
+            {
+                try
+                {
+                    action();
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+            });
+            oThread.Start();
+            oThread.Join();
+            if (error != null)
+            {
+                throw error;
+            }
         }
 
         public static T Get<T>(object o, string szName)
@@ -109,14 +152,22 @@ namespace SysFrame.Tests
             return szFile;
         }
 
+        private static StandInServer.StandInServer s_oServer;
+
         /// <summary>
-        /// The stand-in trade and announcement server on the ports of the shipped configs.
+        /// The stand-in trade and announcement server on the ports of the shipped configs, one
+        /// for the whole run, answering with this version and these announcements from now on.
+        /// Nothing listens on port 17009.
         /// </summary>
-        public static StandInServer.StandInServer StartStandIn(int iVersion, string szDataFile = "announcements.xml")
+        public static void StandIn(int iVersion, string szDataFile = "announcements.xml")
         {
-            StandInServer.StandInServer oServer = new StandInServer.StandInServer(iVersion, Path.Combine(Dir, szDataFile));
-            oServer.Start(new int[] { 17001, 17002, 17003, 17004, 17080 });
-            return oServer;
+            if (s_oServer == null)
+            {
+                s_oServer = new StandInServer.StandInServer();
+                s_oServer.Start(new int[] { 17001, 17002, 17003, 17004, 17080 });
+            }
+            s_oServer.Version = iVersion;
+            s_oServer.DataFile = Path.Combine(Dir, szDataFile);
         }
 
         /// <summary>

@@ -17,15 +17,12 @@ namespace StandInServer
 {
     public class StandInServer
     {
-        private int m_iVersion;
-        private string m_szDataFile;
-        private List<TcpListener> m_listListener = new List<TcpListener>();
-
-        public StandInServer(int iVersion, string szDataFile)
-        {
-            m_iVersion = iVersion;
-            m_szDataFile = szDataFile;
-        }
+        /// <summary>
+        /// The protocol version it answers, and the announcement data file; both may change
+        /// while it runs.
+        /// </summary>
+        public int Version;
+        public string DataFile;
 
         public void Start(IEnumerable<int> ports)
         {
@@ -33,18 +30,8 @@ namespace StandInServer
             {
                 TcpListener oListener = new TcpListener(IPAddress.Loopback, iPort);
                 oListener.Start();
-                m_listListener.Add(oListener);
                 new Thread(Accept) { IsBackground = true }.Start(oListener);
             }
-        }
-
-        public void Stop()
-        {
-            foreach (TcpListener oListener in m_listListener)
-            {
-                oListener.Stop();
-            }
-            m_listListener.Clear();
         }
 
         private void Accept(object oListener)
@@ -60,7 +47,7 @@ namespace StandInServer
                 {
                     return;
                 }
-                ThreadPool.QueueUserWorkItem(Serve, oClient);
+                new Thread(Serve) { IsBackground = true }.Start(oClient);
             }
         }
 
@@ -87,10 +74,6 @@ namespace StandInServer
                         {
                             iLength = int.Parse(szLine.Substring(15).Trim());
                         }
-                        else if (szLine.StartsWith("Expect: 100-continue", StringComparison.OrdinalIgnoreCase))
-                        {
-                            Write(oStream, "HTTP/1.1 100 Continue\r\n\r\n");
-                        }
                     }
                     byte[] vBody = new byte[iLength];
                     for (int iRead = 0; iRead < iLength; )
@@ -103,7 +86,7 @@ namespace StandInServer
                         iRead += iCount;
                     }
                     Console.WriteLine("{0} {1} {2}", vRequest[0], vRequest[1], Encoding.Default.GetString(vBody));
-                    string szReply = vRequest[1].EndsWith("/version") ? "version" + m_iVersion : Announcements();
+                    string szReply = vRequest[1].EndsWith("/version") ? "version" + Version : Announcements();
                     byte[] vReply = Encoding.Default.GetBytes(szReply);
                     Write(oStream, string.Format("HTTP/1.1 200 OK\r\nContent-Type: text/xml\r\nContent-Length: {0}\r\nConnection: close\r\n\r\n", vReply.Length));
                     oStream.Write(vReply, 0, vReply.Length);
@@ -147,7 +130,7 @@ namespace StandInServer
         private string Announcements()
         {
             XmlDocument xData = new XmlDocument();
-            xData.Load(m_szDataFile);
+            xData.Load(DataFile);
             XmlDocument xReply = new XmlDocument();
             xReply.LoadXml("<return><head result=\"success\" /><data /></return>");
             XmlNode xList = xReply.SelectSingleNode("return/data");
@@ -168,7 +151,9 @@ namespace StandInServer
                 Console.WriteLine("usage: StandInServer.exe <protocol version> <announcement data file> <port> [port ...]");
                 return;
             }
-            StandInServer oServer = new StandInServer(int.Parse(args[0]), args[1]);
+            StandInServer oServer = new StandInServer();
+            oServer.Version = int.Parse(args[0]);
+            oServer.DataFile = args[1];
             oServer.Start(args.Skip(2).Select(int.Parse));
             Console.WriteLine("version{0}, announcements from {1}, listening on 127.0.0.1: {2}", args[0], args[1], string.Join(" ", args.Skip(2)));
             Thread.Sleep(Timeout.Infinite);
