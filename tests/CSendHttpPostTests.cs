@@ -4,6 +4,7 @@ using Xunit;
 
 namespace SysFrame.Tests
 {
+    [TestCaseOrderer("SysFrame.Tests.AsyncPostLast", "SysFrame.Tests")]
     public class CSendHttpPostTests : UiTest
     {
         [Fact]

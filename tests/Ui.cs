@@ -7,11 +7,39 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using Xunit;
+using Xunit.Abstractions;
+using Xunit.Sdk;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: TestCollectionOrderer("SysFrame.Tests.AsyncPostLast", "SysFrame.Tests")]
 
 namespace SysFrame.Tests
 {
+    /// <summary>
+    /// Runs the fire-and-forget post last of all: after it, Mono's HttpWebRequest was seen to
+    /// stall a later post now and then.
+    /// </summary>
+    public class AsyncPostLast : ITestCollectionOrderer, ITestCaseOrderer
+    {
+        public AsyncPostLast()
+        {
+        }
+
+        public AsyncPostLast(IMessageSink sink)
+        {
+        }
+
+        public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> collections)
+        {
+            return collections.OrderBy(c => c.DisplayName.Contains("CSendHttpPostTests"));
+        }
+
+        public IEnumerable<T> OrderTestCases<T>(IEnumerable<T> testCases) where T : ITestCase
+        {
+            return testCases.OrderBy(t => t.TestMethod.Method.Name.StartsWith("Async"));
+        }
+    }
+
     /// <summary>
     /// Each test ends with no form or message box open and no Proxy.ini, whether it passed or
     /// not.
