@@ -36,15 +36,18 @@ namespace SysFrame
         private static volatile CSendHttpPost g_oSendHttpPost = null;
         public static CSendHttpPost GetInstance()
         {
-            // Checked once without the lock so later calls skip locking; the lock itself takes no
-            // second look, so two threads arriving together can each store an instance.
+            // Checked once without the lock so later calls skip locking, and again inside it so two
+            // threads arriving together store one instance.
             if (g_oSendHttpPost == null)
             {
                 lock (typeof(CSendHttpPost))
                 {
                     try
                     {
-                        g_oSendHttpPost = new CSendHttpPost();                       
+                        if (g_oSendHttpPost == null)
+                        {
+                            g_oSendHttpPost = new CSendHttpPost();
+                        }
                      }
                     catch (Exception ex)
                     {
@@ -117,6 +120,11 @@ namespace SysFrame
             {
                 blnSucceed = false;
                 strErrMessage = ex.Message;
+                // An error status brings its response inside the exception; it is closed too.
+                if (ex is WebException && ((WebException)ex).Response != null)
+                {
+                    ((WebException)ex).Response.Close();
+                }
             }
             finally
             {
@@ -144,7 +152,6 @@ namespace SysFrame
             return blnSucceed;
         }
 
-        private byte[] postData;
         /// <summary>
         /// Starts a POST and returns straight away. True only means the request was started; errors
         /// that happen later go to the log and are never reported to the caller.
@@ -163,9 +170,7 @@ namespace SysFrame
             }
             try
             {
-                 // Stored in a field so the callback can write it, so a second call before the
-                 // first callback runs replaces the bytes the first request sends.
-                 postData = m_oEncode.GetBytes(indata);
+                 byte[] postData = m_oEncode.GetBytes(indata);
                  //构造HttpWebRequest
                  myHttpWebRequest = (HttpWebRequest)WebRequest.Create(url);
                 if (GlobalInfo.g_oWebProxy != null)
@@ -178,9 +183,9 @@ namespace SysFrame
                 myHttpWebRequest.ContentType = "application/x-www-form-urlencoded";               
                 myHttpWebRequest.ContentLength = postData.Length;
 
-                // The request object is passed as the state so the callbacks can finish the same
-                // request.
-                myHttpWebRequest.BeginGetRequestStream(new AsyncCallback(RequestStreamCallBack), myHttpWebRequest);
+                // The request object and its own body are passed as the state so the callbacks
+                // finish the same request, whatever later calls send.
+                myHttpWebRequest.BeginGetRequestStream(new AsyncCallback(RequestStreamCallBack), Tuple.Create(myHttpWebRequest, postData));
 
 
             }
@@ -206,7 +211,8 @@ namespace SysFrame
         {
             try
             {
-                HttpWebRequest myHttpWebRequest = (HttpWebRequest)result.AsyncState;
+                HttpWebRequest myHttpWebRequest = ((Tuple<HttpWebRequest, byte[]>)result.AsyncState).Item1;
+                byte[] postData = ((Tuple<HttpWebRequest, byte[]>)result.AsyncState).Item2;
 
                 using (Stream myRequestStream = myHttpWebRequest.EndGetRequestStream(result))
                 {
@@ -234,11 +240,12 @@ namespace SysFrame
         /// </summary>
         public static void ResponseCallBack(IAsyncResult result)
         {
+            HttpWebResponse myHttpWebResponse = null;
             try
             {
                 HttpWebRequest myHttpWebRequest = (HttpWebRequest)result.AsyncState;
 
-                HttpWebResponse myHttpWebResponse = (HttpWebResponse)myHttpWebRequest.EndGetResponse(result);
+                myHttpWebResponse = (HttpWebResponse)myHttpWebRequest.EndGetResponse(result);
 
                 using (Stream myResponseStream = myHttpWebResponse.GetResponseStream())
                 {
@@ -259,6 +266,16 @@ namespace SysFrame
             catch (Exception ex)
             {
                 Logger.wirte(MsgType.ERROR, ex.Message);
+                // The response is closed whether the read failed or an error status brought it
+                // inside the exception.
+                if (myHttpWebResponse != null)
+                {
+                    myHttpWebResponse.Close();
+                }
+                if (ex is WebException && ((WebException)ex).Response != null)
+                {
+                    ((WebException)ex).Response.Close();
+                }
             }
         }
 

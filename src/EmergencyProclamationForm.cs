@@ -65,7 +65,7 @@ namespace SysFrame
 
         /// <summary>
         /// Runs on its own thread and calls ShowDialog from that thread, which blocks it until the
-        /// dialog closes. Every failure is swallowed, and a failed post is only logged.
+        /// dialog closes. Every failure, a failed post or a reply it cannot read, is logged.
         /// </summary>
         private void SendData(object oData)
         {
@@ -102,7 +102,7 @@ namespace SysFrame
                         XmlElement headElm = (XmlElement)xmlHead;
                         string result = headElm.GetAttribute("result");
                         // Only a head result of "success", in any letter case, leads to reading
-                        // the data. A missing head element throws, and that is swallowed by the
+                        // the data. A missing head element throws, and that is logged by the
                         // outer catch.
                         if(result.ToLower().Equals("success"))
                         {
@@ -132,9 +132,9 @@ namespace SysFrame
                                 }
                                
                             }
-                            catch
+                            catch (Exception ex)
                             {
-
+                                Logger.wirte(MsgType.ERROR, ex.Message);
                             }
                         }
                     }
@@ -144,9 +144,9 @@ namespace SysFrame
 
               
             }
-            catch
+            catch (Exception ex)
             {
-
+                Logger.wirte(MsgType.ERROR, ex.Message);
             }
           
         }

@@ -65,7 +65,7 @@ namespace SysFrame
                     break;
                 }
             }
-           
+            textReader.Close();
 
         }
 

@@ -758,6 +758,8 @@ namespace SysFrame
             catch (Exception ex)
             {
                 Logger.wirte(ex);
+                // With the form closed no result is shown; the wait in Loading is let go.
+                returnobj.Semaphores.Set();
             }
         }
 
@@ -954,12 +956,12 @@ namespace SysFrame
                             client.Connect(returnobj.IP, returnobj.Port);
                             TimeSpan ts = DateTime.Now - now;
                             issuccess = true;
-                            array.Add(ts.Milliseconds);
+                            array.Add((int)ts.TotalMilliseconds);
                         }
                         catch (Exception)
                         {
                             TimeSpan ts = DateTime.Now - now;
-                            array.Add(ts.Milliseconds);
+                            array.Add((int)ts.TotalMilliseconds);
                         }
                         finally
                         {
@@ -996,12 +998,12 @@ namespace SysFrame
                                 client1.Connect(returnobj.IP, returnobj.SafePort);
                                 TimeSpan ts = DateTime.Now - now;
                                 issuccess1 = true;
-                                array.Add(ts.Milliseconds);
+                                array.Add((int)ts.TotalMilliseconds);
                             }
                             catch (Exception)
                             {
                                 TimeSpan ts = DateTime.Now - now;
-                                array.Add(ts.Milliseconds);
+                                array.Add((int)ts.TotalMilliseconds);
                             }
                             finally
                             {
@@ -1036,12 +1038,12 @@ namespace SysFrame
                             client2.Connect(returnobj.IP, returnobj.Port);
                             TimeSpan ts = DateTime.Now - now;
                             issuccess2 = true;
-                            array.Add(ts.Milliseconds);
+                            array.Add((int)ts.TotalMilliseconds);
                         }
                         catch (Exception)
                         {
                             TimeSpan ts = DateTime.Now - now;
-                            array.Add(ts.Milliseconds);
+                            array.Add((int)ts.TotalMilliseconds);
                         }
                         finally
                         {
@@ -1598,6 +1600,8 @@ namespace SysFrame
             catch (Exception ex)
             {
                 Logger.wirte(ex);
+                // With the form closed no result is shown; the wait in Loading is let go.
+                returnobj.Semaphores.Set();
             }
         }
 
@@ -1799,12 +1803,12 @@ namespace SysFrame
                             client.Connect(returnobj.IP, returnobj.Port);
                             TimeSpan ts = DateTime.Now - now;
                             issuccess = true;
-                            array.Add(ts.Milliseconds);
+                            array.Add((int)ts.TotalMilliseconds);
                         }
                         catch (Exception)
                         {
                             TimeSpan ts = DateTime.Now - now;
-                            array.Add(ts.Milliseconds);
+                            array.Add((int)ts.TotalMilliseconds);
                         }
                         finally
                         {
@@ -1839,12 +1843,12 @@ namespace SysFrame
                             client1.Connect(returnobj.IP, returnobj.SafePort);
                             TimeSpan ts = DateTime.Now - now;
                             issuccess1 = true;
-                            array.Add(ts.Milliseconds);
+                            array.Add((int)ts.TotalMilliseconds);
                         }
                         catch (Exception)
                         {
                             TimeSpan ts = DateTime.Now - now;
-                            array.Add(ts.Milliseconds);
+                            array.Add((int)ts.TotalMilliseconds);
                         }
                         finally
                         {
@@ -1873,12 +1877,12 @@ namespace SysFrame
                             client2.Connect(returnobj.IP, returnobj.Port);
                             TimeSpan ts = DateTime.Now - now;
                             issuccess2 = true;
-                            array.Add(ts.Milliseconds);
+                            array.Add((int)ts.TotalMilliseconds);
                         }
                         catch (Exception)
                         {
                             TimeSpan ts = DateTime.Now - now;
-                            array.Add(ts.Milliseconds);
+                            array.Add((int)ts.TotalMilliseconds);
                         }
                         finally
                         {
@@ -2429,6 +2433,8 @@ namespace SysFrame
             catch (Exception ex)
             {
                 Logger.wirte(ex);
+                // With the form closed no result is shown; the wait in Loading is let go.
+                returnobj.Semaphores.Set();
             }
         }
 
@@ -2628,12 +2634,12 @@ namespace SysFrame
                             client.Connect(returnobj.IP, returnobj.Port);
                             TimeSpan ts = DateTime.Now - now;
                             issuccess = true;
-                            array.Add(ts.Milliseconds);
+                            array.Add((int)ts.TotalMilliseconds);
                         }
                         catch (Exception)
                         {
                             TimeSpan ts = DateTime.Now - now;
-                            array.Add(ts.Milliseconds);
+                            array.Add((int)ts.TotalMilliseconds);
                         }
                         finally
                         {
@@ -2670,12 +2676,12 @@ namespace SysFrame
                                 client1.Connect(returnobj.IP, returnobj.SafePort);
                                 TimeSpan ts = DateTime.Now - now;
                                 issuccess1 = true;
-                                array.Add(ts.Milliseconds);
+                                array.Add((int)ts.TotalMilliseconds);
                             }
                             catch (Exception)
                             {
                                 TimeSpan ts = DateTime.Now - now;
-                                array.Add(ts.Milliseconds);
+                                array.Add((int)ts.TotalMilliseconds);
                             }
                             finally
                             {
@@ -2709,12 +2715,12 @@ namespace SysFrame
                             client2.Connect(returnobj.IP, returnobj.Port);
                             TimeSpan ts = DateTime.Now - now;
                             issuccess2 = true;
-                            array.Add(ts.Milliseconds);
+                            array.Add((int)ts.TotalMilliseconds);
                         }
                         catch (Exception)
                         {
                             TimeSpan ts = DateTime.Now - now;
-                            array.Add(ts.Milliseconds);
+                            array.Add((int)ts.TotalMilliseconds);
                         }
                         finally
                         {
@@ -3006,9 +3012,10 @@ namespace SysFrame
         /// </summary>
         private void HandleCreated()
         {
-            // Polls every 100 ms. All callers in this class run on pool threads, so the UI thread
-            // is never blocked here.
-            while (!this.IsHandleCreated)
+            // Polls every 100 ms while the form is shown. All callers in this class run on pool
+            // threads, so the UI thread is never blocked here. Once the form is closed its handle
+            // does not come back, so it returns and the caller's BeginInvoke fails.
+            while (!this.IsHandleCreated && this.Visible)
             {
                 Thread.Sleep(100);
             }
@@ -3117,12 +3124,12 @@ namespace SysFrame
                             client.Connect(returnobj.IP, returnobj.Port);
                             TimeSpan ts = DateTime.Now - now;
                             issuccess = true;
-                            array.Add(ts.Milliseconds);
+                            array.Add((int)ts.TotalMilliseconds);
                         }
                         catch (Exception)
                         {
                             TimeSpan ts = DateTime.Now - now;
-                            array.Add(ts.Milliseconds);
+                            array.Add((int)ts.TotalMilliseconds);
                         }
                         finally
                         {
@@ -3164,12 +3171,12 @@ namespace SysFrame
                             client1.Connect(returnobj.IP, returnobj.SafePort);
                             TimeSpan ts = DateTime.Now - now;
                             issuccess1 = true;
-                            array.Add(ts.Milliseconds);
+                            array.Add((int)ts.TotalMilliseconds);
                         }
                         catch (Exception)
                         {
                             TimeSpan ts = DateTime.Now - now;
-                            array.Add(ts.Milliseconds);
+                            array.Add((int)ts.TotalMilliseconds);
                         }
                         finally
                         {
@@ -3198,12 +3205,12 @@ namespace SysFrame
                             client2.Connect(returnobj.IP, returnobj.Port);
                             TimeSpan ts = DateTime.Now - now;
                             issuccess2 = true;
-                            array.Add(ts.Milliseconds);
+                            array.Add((int)ts.TotalMilliseconds);
                         }
                         catch (Exception)
                         {
                             TimeSpan ts = DateTime.Now - now;
-                            array.Add(ts.Milliseconds);
+                            array.Add((int)ts.TotalMilliseconds);
                         }
                         finally
                         {
@@ -3416,6 +3423,8 @@ namespace SysFrame
             catch (Exception ex)
             {
                 Logger.wirte(ex);
+                // With the form closed no result is shown; the wait in Loading is let go.
+                returnobj.Semaphores.Set();
             }
         }
 
@@ -3608,7 +3617,7 @@ namespace SysFrame
         {
             // Uses only the first checked row. It moves TradeLibrary to that server and asks for
             // the protocol version when IsGetVersion is set. A non-empty msg is shown as a
-            // warning. Every exception is swallowed here, so the completion callback always runs.
+            // warning. Every exception is logged here, so the completion callback always runs.
             try
             {
                 for (int i = 0; i < dv_testspeed.Rows.Count; i++)
@@ -3636,6 +3645,10 @@ namespace SysFrame
                         else
                         {
                             MessageBox.Show(msg, "错误", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            // Under Mono the box leaves this pool thread with the Windows Forms
+                            // synchronization context, and a later post whose continuation runs
+                            // here would be held until its timeout; it is dropped.
+                            SynchronizationContext.SetSynchronizationContext(null);
                             break;
                         }
                     }
@@ -3643,6 +3656,7 @@ namespace SysFrame
             }
             catch (Exception ex)
             {
+                Logger.wirte(ex);
             }
         }
         private void Del_GetVersionMethd_CallBack(IAsyncResult async)

@@ -34,9 +34,11 @@ namespace SysFrame.Tests
             Ui.StandIn(1);
             string szError = null;
             bool bStarted = false;
-            Ui.OnOwnThread(() => bStarted = CSendHttpPost.GetInstance().AsyncSendHttpWebPost("http://127.0.0.1:17080/announce", "<request>async</request>", out szError));
+            // Two posts one after the other: each sends its own body.
+            Ui.OnOwnThread(() => bStarted = CSendHttpPost.GetInstance().AsyncSendHttpWebPost("http://127.0.0.1:17080/announce", "<request>async1</request>", out szError)
+                && CSendHttpPost.GetInstance().AsyncSendHttpWebPost("http://127.0.0.1:17080/announce", "<request>async2</request>", out szError));
             Assert.True(bStarted);
-            Assert.True(Ui.WaitUntil(() => oRequests.ToString().Contains("POST /announce <request>async</request>")));
+            Assert.True(Ui.WaitUntil(() => oRequests.ToString().Contains("POST /announce <request>async1</request>") && oRequests.ToString().Contains("POST /announce <request>async2</request>")));
             // The reply is read to the end and the connection let go.
             Assert.True(Ui.WaitUntil(() => System.Net.ServicePointManager.FindServicePoint(new Uri("http://127.0.0.1:17080/")).CurrentConnections == 0));
         }

@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using ToolsLibrary;
@@ -92,6 +94,39 @@ namespace SysFrame.Tests
                 vSpeed = SpeedTest(dlg, "dv_testspeed", "lc_loadtrade");
                 Assert.Matches(@"^\d+ms$", vSpeed[2]);
                 Assert.Equal("失败", vSpeed[3]);
+
+                // A connect of a second or more counts in full. The backlog of this listener on
+                // 17008 holds one connection, which is queued, so the first probe waits until its
+                // connect is sent again a second later; by then the backlog is emptied.
+                TcpListener oSlow = new TcpListener(IPAddress.Loopback, 17008);
+                oSlow.Start(0);
+                try
+                {
+                    TcpClient oQueued = new TcpClient("127.0.0.1", 17008);
+                    new Thread(() =>
+                    {
+                        Thread.Sleep(800);
+                        try
+                        {
+                            while (true)
+                            {
+                                oSlow.AcceptTcpClient().Close();
+                            }
+                        }
+                        catch (Exception)
+                        {
+                        }
+                    }) { IsBackground = true }.Start();
+                    SpeedTest(dlg, "dv_testspeed", "lc_loadtrade");
+                    oQueued.Close();
+                }
+                finally
+                {
+                    oSlow.Stop();
+                }
+                // 3 rounds, the first over 1000 ms.
+                Assert.InRange(int.Parse(Ui.Column(Grid(dlg, "dv_testspeed"), "time")[3]), 333, 3000);
+                Assert.Equal("慢", Ui.Column(Grid(dlg, "dv_testspeed"), "SpeedInfo")[3]);
             }
         }
 
