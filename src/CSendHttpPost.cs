@@ -211,8 +211,9 @@ namespace SysFrame
         {
             try
             {
-                HttpWebRequest myHttpWebRequest = ((Tuple<HttpWebRequest, byte[]>)result.AsyncState).Item1;
-                byte[] postData = ((Tuple<HttpWebRequest, byte[]>)result.AsyncState).Item2;
+                Tuple<HttpWebRequest, byte[]> state = (Tuple<HttpWebRequest, byte[]>)result.AsyncState;
+                HttpWebRequest myHttpWebRequest = state.Item1;
+                byte[] postData = state.Item2;
 
                 using (Stream myRequestStream = myHttpWebRequest.EndGetRequestStream(result))
                 {
