@@ -68,7 +68,6 @@ namespace SysFrame
         {
             outdata = string.Empty;
             strErrMessage = string.Empty;
-            Encoding myEncoding = Encoding.Default;
             Stream myRequestStream = null;
             Stream myResponseStream = null;
             HttpWebResponse myHttpWebResponse = null;
@@ -160,7 +159,6 @@ namespace SysFrame
         {
            
             strErrMessage = string.Empty;
-            Encoding myEncoding = Encoding.Default;   
             HttpWebRequest myHttpWebRequest = null;
             bool blnSucceed = true;
             int iHttpRequestOverTime = 0;

@@ -97,11 +97,9 @@ namespace SysFrame
                 case GlobalConstants.WM_COPYDATA:
                      // 接收另一个进程发来的WM_CopyData消息
                       
-                     CopyDataStruct st = new CopyDataStruct();
-                     Type mytype = st.GetType();
                      // Copies the unmanaged structure that lParam points to into a managed
                      // CopyDataStruct.
-                     st = (CopyDataStruct)m.GetLParam(mytype);
+                     CopyDataStruct st = (CopyDataStruct)m.GetLParam(typeof(CopyDataStruct));
                      // A non-zero result tells the sender that the message was handled.
                      m.Result = (IntPtr)1;
                      MessageBox.Show(st.str );

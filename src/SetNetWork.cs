@@ -242,7 +242,6 @@ namespace SysFrame
                 {
                     m_iTestSpeedcount = 1;
                 }
-                string szRunModestr = RunMode.Normal.ToString("d");
                 if (null != hashSection["CurEnvironmentKey"])
                 {
                     szEnvironmentKey = (string)hashSection["CurEnvironmentKey"];
@@ -312,7 +311,6 @@ namespace SysFrame
                 {
                     throw new Exception("配置文件加载错误");
                 }
-                int servercount = xNode.ChildNodes.Count;
                 string temp = string.Empty;
                 string serverList = hashSection["ServerList"].ToString();
                 if (hashSection["ServerList"].ToString().IndexOf('|') != -1)
@@ -433,7 +431,6 @@ namespace SysFrame
                 {
                     throw new Exception("配置文件加载错误");
                 }
-                int servercount = xNode.ChildNodes.Count;
                 string temp = string.Empty;
                 string serverList = hashSection["ServerList"].ToString();
                 if (hashSection["ServerList"].ToString().IndexOf('|') != -1)
@@ -540,7 +537,6 @@ namespace SysFrame
                 {
                     throw new Exception("配置文件加载错误");
                 }
-                int servercount = xNode.ChildNodes.Count;
                 string temp = string.Empty;
                 string serverList = hashSection["ServerList"].ToString();
                 if (hashSection["ServerList"].ToString().IndexOf('|') != -1)
@@ -684,7 +680,6 @@ namespace SysFrame
                 this.BeginTestMessage();
 
                 this.InvokeLoadingMessage(true);
-                int iKeyRow = 0;
                 // Cleared so LoadingMessage waits only on this run's events.
                 m_ltSemaphoresMessage.Clear();
                 foreach (KeyValuePair<int, ServerInfo> keyValuePair in m_drIpAddressListMessage)
@@ -707,7 +702,6 @@ namespace SysFrame
                         obj.RunMode = item.Key;
                         ThreadPool.QueueUserWorkItem(new WaitCallback(workMessage), obj);
                     }
-                    iKeyRow++;
 
                 }
                 ThreadPool.QueueUserWorkItem(new WaitCallback(LoadingMessage), false);
@@ -734,7 +728,7 @@ namespace SysFrame
                 HandleCreated();
                 CallbackLoading sobj = InvokeLoadingMessage;
                 // The boxed false hides the spinner.
-                IAsyncResult xx = this.BeginInvoke(sobj, (bool)obj);
+                this.BeginInvoke(sobj, (bool)obj);
             }
             catch (Exception ex)
             {
@@ -752,7 +746,7 @@ namespace SysFrame
             {
                 HandleCreated();
                 CallbackTestSpeed invokeObj = new CallbackTestSpeed(InvokeTestSpeedMessage);
-                IAsyncResult xx = this.BeginInvoke(invokeObj, returnobj);
+                this.BeginInvoke(invokeObj, returnobj);
 
             }
             catch (Exception ex)
@@ -770,7 +764,6 @@ namespace SysFrame
         {
             // Clears rows and columns and rebuilds them, because InitPage can run again after each
             // version check.
-            TestSpeedParameter para = new TestSpeedParameter();
             try
             {
                 m_dtTestSpeedMessage.Rows.Clear();
@@ -787,7 +780,6 @@ namespace SysFrame
                 // 将数据列表信息添加到分离连接内存表中
                 int iRow = 0;
                 bool checkEnvKey = false;
-                string szRunModestr = RunMode.Normal.ToString("d");
                 string szEnvironmentKey = "";
                 // 读取环境字符串
                 string szEnvList = hashSection["Envrionment"].ToString();
@@ -1075,8 +1067,7 @@ namespace SysFrame
                 }
                 if (issuccess)
                 {
-                    long time2 = this.Calculate(array);
-                    returnobj.time = time2;
+                    returnobj.time = this.Calculate(array);
                     returnobj.IsSuccess = issuccess;
                 }
                 else
@@ -1284,7 +1275,6 @@ namespace SysFrame
                 {
                     throw new Exception("配置文件加载错误");
                 }
-                int servercount = xNode.ChildNodes.Count;
                 string temp = string.Empty;
                 string serverList = hashSection["ServerList"].ToString();
                 if (hashSection["ServerList"].ToString().IndexOf('|') != -1)
@@ -1393,7 +1383,6 @@ namespace SysFrame
                 {
                     throw new Exception("配置文件加载错误");
                 }
-                int servercount = xNode.ChildNodes.Count;
                 string temp = string.Empty;
                 string serverList = hashSection["ServerList"].ToString();
                 if (hashSection["ServerList"].ToString().IndexOf('|') != -1)
@@ -1532,7 +1521,6 @@ namespace SysFrame
                 this.BeginTestOther();
 
                 this.InvokeLoadingOther(true);
-                int iKeyRow = 0;
                 // Cleared so the waiter sees only this run's events.
                 m_ltSemaphoresMoney.Clear();
                 foreach (KeyValuePair<int, ServerInfo> keyValuePair in m_drIpAddressListMoney)
@@ -1551,7 +1539,6 @@ namespace SysFrame
                         obj.RunMode = item.Key;
                         ThreadPool.QueueUserWorkItem(new WaitCallback(workOther), obj);
                     }
-                    iKeyRow++;
 
                 }
                 ThreadPool.QueueUserWorkItem(new WaitCallback(LoadingOther), false);
@@ -1576,7 +1563,7 @@ namespace SysFrame
                 }
                 HandleCreated();
                 CallbackLoading sobj = InvokeLoadingOther;
-                IAsyncResult xx = this.BeginInvoke(sobj, (bool)obj);
+                this.BeginInvoke(sobj, (bool)obj);
             }
             catch (Exception ex)
             {
@@ -1594,7 +1581,7 @@ namespace SysFrame
             {
                 HandleCreated();
                 CallbackTestSpeed invokeObj = new CallbackTestSpeed(InvokeTestSpeedOther);
-                IAsyncResult xx = this.BeginInvoke(invokeObj, returnobj);
+                this.BeginInvoke(invokeObj, returnobj);
 
             }
             catch (Exception ex)
@@ -1612,7 +1599,6 @@ namespace SysFrame
         {
             // Rebuilds table and columns on every call, since InitPage may reload this tab after
             // each version check.
-            TestSpeedParameter para = new TestSpeedParameter();
             try
             {
                 m_dtTestSpeedMoney.Rows.Clear();
@@ -1629,7 +1615,6 @@ namespace SysFrame
                 // 将数据列表信息添加到分离连接内存表中
                 int iRow = 0;
                 bool checkEnvKey = false;
-                string szRunModestr = RunMode.Normal.ToString("d");
                 string szEnvironmentKey = "";
                 // 读取环境字符串
                 string szEnvList = hashSection["Envrionment"].ToString();
@@ -1914,8 +1899,7 @@ namespace SysFrame
                 }
                 if (issuccess)
                 {
-                    long time2 = this.Calculate(array);
-                    returnobj.time = time2;
+                    returnobj.time = this.Calculate(array);
                     returnobj.IsSuccess = issuccess;
                 }
                 else
@@ -2116,7 +2100,6 @@ namespace SysFrame
                 {
                     throw new Exception("配置文件加载错误");
                 }
-                int servercount = xNode.ChildNodes.Count;
                 string temp = string.Empty;
                 string serverList = hashSection["ServerList"].ToString();
                 if (hashSection["ServerList"].ToString().IndexOf('|') != -1)
@@ -2224,7 +2207,6 @@ namespace SysFrame
                 {
                     throw new Exception("配置文件加载错误");
                 }
-                int servercount = xNode.ChildNodes.Count;
                 string temp = string.Empty;
                 string serverList = hashSection["ServerList"].ToString();
                 if (hashSection["ServerList"].ToString().IndexOf('|') != -1)
@@ -2363,7 +2345,6 @@ namespace SysFrame
                 this.BeginTestReport();
 
                 this.InvokeLoadingReport(true);
-                int iKeyRow = 0;
                 // Cleared so the waiter sees only this run's events.
                 m_ltSemaphoresReport.Clear();
                 foreach (KeyValuePair<int, ServerInfo> keyValuePair in m_drIpAddressListReport)
@@ -2383,7 +2364,6 @@ namespace SysFrame
                         obj.RunMode = item.Key;
                         ThreadPool.QueueUserWorkItem(new WaitCallback(workReport), obj);
                     }
-                    iKeyRow++;
 
                 }
                 // The boxed false is passed on to hide the spinner.
@@ -2409,7 +2389,7 @@ namespace SysFrame
                 }
                 HandleCreated();
                 CallbackLoading sobj = InvokeLoadingReport;
-                IAsyncResult xx = this.BeginInvoke(sobj, (bool)obj);
+                this.BeginInvoke(sobj, (bool)obj);
             }
             catch (Exception ex)
             {
@@ -2427,7 +2407,7 @@ namespace SysFrame
             {
                 HandleCreated();
                 CallbackTestSpeed invokeObj = new CallbackTestSpeed(InvokeTestSpeedReport);
-                IAsyncResult xx = this.BeginInvoke(invokeObj, returnobj);
+                this.BeginInvoke(invokeObj, returnobj);
 
             }
             catch (Exception ex)
@@ -2445,7 +2425,6 @@ namespace SysFrame
         {
             // Rebuilds the table and its columns, since InitPage can reload this tab more than
             // once.
-            TestSpeedParameter para = new TestSpeedParameter();
             try
             {
                 m_dtTestSpeedReport.Rows.Clear();
@@ -2463,7 +2442,6 @@ namespace SysFrame
                 // 将数据列表信息添加到分离连接内存表中
                 int iRow = 0;
                 bool checkEnvKey = false;
-                string szRunModestr = RunMode.Normal.ToString("d");
                 string szEnvironmentKey = "";
                 // 读取环境字符串
                 string szEnvList = hashSection["Envrionment"].ToString();
@@ -2753,8 +2731,7 @@ namespace SysFrame
                 }
                 if (issuccess)
                 {
-                    long time2 = this.Calculate(array);
-                    returnobj.time = time2;
+                    returnobj.time = this.Calculate(array);
                     returnobj.IsSuccess = issuccess;
                 }
                 else
@@ -2889,7 +2866,6 @@ namespace SysFrame
             // Adds the columns without clearing the table first, so it must run once per dialog;
             // the only caller is LoadDataGrid from Load. A second call fails on the duplicate
             // column names and lands in the catch.
-            TestSpeedParameter para = new TestSpeedParameter();
             try
             {
                 m_dtTestSpeed.Columns.Add("select", typeof(bool));//规定选中列的数据类型Bool
@@ -2903,7 +2879,6 @@ namespace SysFrame
                 int iRow = 0;
                 Hashtable hashSection = Global.Plugins.ConfigurationInfo.getSection("Systems");
                 bool checkEnvKey = false;
-                string szRunModestr = RunMode.Normal.ToString("d");
                 string szEnvironmentKey = "";
                 // 读取环境字符串
                 string szEnvList = hashSection["Envrionment"].ToString();
@@ -3034,7 +3009,7 @@ namespace SysFrame
                 // Waits for the window handle because BeginInvoke needs one.
                 HandleCreated();
                 CallbackLoadDataGrid dlg = new CallbackLoadDataGrid(InvokeLoadDataGrid);
-                IAsyncResult xx = this.BeginInvoke(dlg);
+                this.BeginInvoke(dlg);
                 sem = (AutoResetEvent)obj;
                 sem.Set();
             }
@@ -3244,8 +3219,7 @@ namespace SysFrame
                 // result.
                 if (issuccess)
                 {
-                    long time2 = this.Calculate(array);
-                    returnobj.time = time2;
+                    returnobj.time = this.Calculate(array);
                     returnobj.IsSuccess = issuccess;
                 }
                 else
@@ -3398,7 +3372,7 @@ namespace SysFrame
                 CallbackLoading sobj = InvokeLoading;
                 // obj is the boxed false queued by testSpeed_Click, so this call hides the spinner
                 // and re-highlights the checked row.
-                IAsyncResult xx = this.BeginInvoke(sobj, (bool)obj);
+                this.BeginInvoke(sobj, (bool)obj);
             }
             catch (Exception ex)
             {
@@ -3417,7 +3391,7 @@ namespace SysFrame
             {
                 HandleCreated();
                 CallbackTestSpeed invokeObj = new CallbackTestSpeed(InvokeTestSpeed);
-                IAsyncResult xx = this.BeginInvoke(invokeObj, returnobj);
+                this.BeginInvoke(invokeObj, returnobj);
 
             }
             catch (Exception ex)
@@ -3465,7 +3439,6 @@ namespace SysFrame
                 this.BeginTest();
 
                 this.InvokeLoading(true);
-                int iKeyRow = 0;
                 // Cleared so Loading waits only on the events of this run.
                 m_ltSemaphores.Clear();
                 foreach (KeyValuePair<int, ServerInfo> keyValuePair in m_drIpAddressList)
@@ -3488,7 +3461,6 @@ namespace SysFrame
                         obj.RunMode = item.Key;
                         ThreadPool.QueueUserWorkItem(new WaitCallback(work), obj);
                     }
-                    iKeyRow++;
 
                 }
                 // The boxed false is the value Loading passes on to InvokeLoading to hide the
