@@ -583,7 +583,7 @@ namespace SysFrame
             // Marks every row as under test before the probes start. IDs start at 0, so the filter
             // matches all rows.
             DataRow[] rows;
-            rows = m_dtTestSpeedMessage.Select(string.Format("ID>'-1'", new object[0]));
+            rows = m_dtTestSpeedMessage.Select("ID>'-1'");
             foreach (DataRow row in rows)
             {
                 row["NetSpeed"] = "测试中...";
@@ -613,7 +613,7 @@ namespace SysFrame
                             // label.
                             foreach (SpeedRange o in m_ltSpeedRangeListMessage)
                             {
-                                if (returnobj.time <= o.Range && returnobj.time <= o.Range)
+                                if (returnobj.time <= o.Range)
                                 {
                                     row["SpeedInfo"] = o.Info;
                                     break;
@@ -728,7 +728,7 @@ namespace SysFrame
                 HandleCreated();
                 CallbackLoading sobj = InvokeLoadingMessage;
                 // The boxed false hides the spinner.
-                this.BeginInvoke(sobj, (bool)obj);
+                this.BeginInvoke(sobj, obj);
             }
             catch (Exception ex)
             {
@@ -1424,7 +1424,7 @@ namespace SysFrame
         {
             // Marks every row as under test. The filter matches all rows because IDs start at 0.
             DataRow[] rows;
-            rows = m_dtTestSpeedMoney.Select(string.Format("ID>'-1'", new object[0]));
+            rows = m_dtTestSpeedMoney.Select("ID>'-1'");
             foreach (DataRow row in rows)
             {
                 row["NetSpeed"] = "测试中...";
@@ -1455,7 +1455,7 @@ namespace SysFrame
                             // must be in ascending order.
                             foreach (SpeedRange o in m_ltSpeedRangeListMoney)
                             {
-                                if (returnobj.time <= o.Range && returnobj.time <= o.Range)
+                                if (returnobj.time <= o.Range)
                                 {
                                     row["SpeedInfo"] = o.Info;
                                     break;
@@ -1563,7 +1563,7 @@ namespace SysFrame
                 }
                 HandleCreated();
                 CallbackLoading sobj = InvokeLoadingOther;
-                this.BeginInvoke(sobj, (bool)obj);
+                this.BeginInvoke(sobj, obj);
             }
             catch (Exception ex)
             {
@@ -2249,7 +2249,7 @@ namespace SysFrame
         {
             // Marks all rows as under test; IDs start at 0, so the filter matches every row.
             DataRow[] rows;
-            rows = m_dtTestSpeedReport.Select(string.Format("ID>'-1'", new object[0]));
+            rows = m_dtTestSpeedReport.Select("ID>'-1'");
             foreach (DataRow row in rows)
             {
                 row["NetSpeed"] = "测试中...";
@@ -2279,7 +2279,7 @@ namespace SysFrame
                             // The first range at or above the time wins.
                             foreach (SpeedRange o in m_ltSpeedRangeListReport)
                             {
-                                if (returnobj.time <= o.Range && returnobj.time <= o.Range)
+                                if (returnobj.time <= o.Range)
                                 {
                                     row["SpeedInfo"] = o.Info;
                                     break;
@@ -2389,7 +2389,7 @@ namespace SysFrame
                 }
                 HandleCreated();
                 CallbackLoading sobj = InvokeLoadingReport;
-                this.BeginInvoke(sobj, (bool)obj);
+                this.BeginInvoke(sobj, obj);
             }
             catch (Exception ex)
             {
@@ -3271,7 +3271,7 @@ namespace SysFrame
                         // no range fits, and SpeedInfo keeps the testing text set by BeginTest.
                         foreach (SpeedRange o in m_aSpeedRangeList)
                         {
-                            if (returnobj.time <= o.Range && returnobj.time <= o.Range)
+                            if (returnobj.time <= o.Range)
                             {
                                 row["SpeedInfo"] = o.Info;
                                 break;
@@ -3372,7 +3372,7 @@ namespace SysFrame
                 CallbackLoading sobj = InvokeLoading;
                 // obj is the boxed false queued by testSpeed_Click, so this call hides the spinner
                 // and re-highlights the checked row.
-                this.BeginInvoke(sobj, (bool)obj);
+                this.BeginInvoke(sobj, obj);
             }
             catch (Exception ex)
             {
@@ -3413,7 +3413,7 @@ namespace SysFrame
             {
                 DataRow[] rows;
 
-                rows = m_dtTestSpeed.Select(string.Format("ID>'-1'", new object[0]));
+                rows = m_dtTestSpeed.Select("ID>'-1'");
                 foreach (DataRow row in rows)
                 {
                     row["NetSpeed"] = "测试中...";
