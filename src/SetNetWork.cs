@@ -3034,8 +3034,7 @@ namespace SysFrame
                 dgvStyle = dv_testspeed.Columns["select"].DefaultCellStyle;
                 dgvStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;//设置选中列的单元格显示角度
                 dv_testspeed.Columns["select"].HeaderText = "";
-                // Index 0 is the select column because it is added first.
-                dv_testspeed.Columns[0].Width = 20;
+                dv_testspeed.Columns["select"].Width = 20;
                 dgvStyle = dv_testspeed.Columns["ID"].DefaultCellStyle;
                 dgvStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
                 dv_testspeed.Columns["ID"].Visible = false;
@@ -3910,7 +3909,7 @@ namespace SysFrame
                     }
                     // Switches to the trade tab, since TestLink works on the checked trade server
                     // and reloads the tabs behind it.
-                    this.tbTestSpeed.SelectTab(0);
+                    this.tbTestSpeed.SelectTab(this.tp_tradesetup);
                     TestLink();
                     // Tells the caller the connection setup changed.
                     isUpdate = true;
