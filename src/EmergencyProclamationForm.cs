@@ -15,7 +15,7 @@ namespace SysFrame
         /// </summary>
         private string m_szUrl = string.Empty;
 
-        private XmlDocument m_xmlSendDate = new XmlDocument();
+        private XmlDocument m_xmlSendData = new XmlDocument();
 
         private bool m_bVisible;
 
@@ -72,9 +72,9 @@ namespace SysFrame
             try
             {
                 string szmyUrl = oData.ToString();
-                m_xmlSendDate.LoadXml(SysFrame.Properties.Resources.xml_request);
+                m_xmlSendData.LoadXml(SysFrame.Properties.Resources.xml_request);
 
-                string strSend = m_xmlSendDate.InnerXml;
+                string strSend = m_xmlSendData.InnerXml;
 
 
                 string strOutdata = string.Empty;
@@ -83,8 +83,8 @@ namespace SysFrame
                 if (szmyUrl.Length > 0)
                 {
 
-                    bool bResule = CSendHttpPost.GetInstance().SendHttpWebPost(szmyUrl, strSend, out strOutdata, out strMsg);
-                    if (!bResule)
+                    bool bResult = CSendHttpPost.GetInstance().SendHttpWebPost(szmyUrl, strSend, out strOutdata, out strMsg);
+                    if (!bResult)
                     {
                         Logger.wirte(MsgType.ERROR, strMsg);
                         return;

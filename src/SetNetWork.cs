@@ -3572,10 +3572,10 @@ namespace SysFrame
                 cbRunMode.Enabled = false;
                 btSetProxy.Enabled = false;
 
-                Del_GetVersion dlg = new Del_GetVersion(Del_GetVersionMethd);
+                Del_GetVersion dlg = new Del_GetVersion(Del_GetVersionMethod);
                 // The delegate itself is passed as the state, so the callback can call EndInvoke
                 // on the same instance.
-                dlg.BeginInvoke(new AsyncCallback(Del_GetVersionMethd_CallBack), dlg);
+                dlg.BeginInvoke(new AsyncCallback(Del_GetVersionMethod_CallBack), dlg);
             }
             catch (Exception exx)
             {
@@ -3584,7 +3584,7 @@ namespace SysFrame
         }
 
         delegate void Del_GetVersion();
-        private void Del_GetVersionMethd()
+        private void Del_GetVersionMethod()
         {
             // Uses only the first checked row. It moves TradeLibrary to that server and asks for
             // the protocol version when IsGetVersion is set. A non-empty msg is shown as a
@@ -3630,7 +3630,7 @@ namespace SysFrame
                 Logger.wirte(ex);
             }
         }
-        private void Del_GetVersionMethd_CallBack(IAsyncResult async)
+        private void Del_GetVersionMethod_CallBack(IAsyncResult async)
         {
             // EndInvoke completes the asynchronous call. UpdateVersion is posted only while the
             // form still has a handle, since BeginInvoke needs one.
