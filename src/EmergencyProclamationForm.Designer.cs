@@ -19,8 +19,8 @@ namespace SysFrame
             this.panel_main = new System.Windows.Forms.Panel();
             this.panel2 = new System.Windows.Forms.Panel();
             this.button1 = new System.Windows.Forms.Button();
-            this.bt_pageup = new System.Windows.Forms.Button();
-            this.bt_pagedown = new System.Windows.Forms.Button();
+            this.bt_pagenext = new System.Windows.Forms.Button();
+            this.bt_pageprevious = new System.Windows.Forms.Button();
             this.lb_page = new System.Windows.Forms.Label();
             this.pl_title = new System.Windows.Forms.Panel();
             this.lb_text_title = new System.Windows.Forms.Label();
@@ -52,8 +52,8 @@ namespace SysFrame
             // 
             this.panel2.BackColor = System.Drawing.SystemColors.Control;
             this.panel2.Controls.Add(this.button1);
-            this.panel2.Controls.Add(this.bt_pageup);
-            this.panel2.Controls.Add(this.bt_pagedown);
+            this.panel2.Controls.Add(this.bt_pagenext);
+            this.panel2.Controls.Add(this.bt_pageprevious);
             this.panel2.Controls.Add(this.lb_page);
             this.panel2.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.panel2.Location = new System.Drawing.Point(0, 384);
@@ -74,33 +74,33 @@ namespace SysFrame
             this.button1.UseVisualStyleBackColor = false;
             this.button1.Click += new System.EventHandler(this.button1_Click);
             // 
-            // bt_pageup
+            // bt_pagenext
             // 
-            this.bt_pageup.AutoSize = true;
-            this.bt_pageup.BackColor = System.Drawing.SystemColors.Control;
-            this.bt_pageup.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.bt_pageup.Location = new System.Drawing.Point(346, 5);
-            this.bt_pageup.Name = "bt_pageup";
-            this.bt_pageup.Size = new System.Drawing.Size(62, 24);
-            this.bt_pageup.TabIndex = 22;
-            this.bt_pageup.Text = "下一页";
-            this.bt_pageup.UseVisualStyleBackColor = false;
-            this.bt_pageup.Visible = false;
-            this.bt_pageup.Click += new System.EventHandler(this.bt_pageup_Click);
+            this.bt_pagenext.AutoSize = true;
+            this.bt_pagenext.BackColor = System.Drawing.SystemColors.Control;
+            this.bt_pagenext.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.bt_pagenext.Location = new System.Drawing.Point(346, 5);
+            this.bt_pagenext.Name = "bt_pagenext";
+            this.bt_pagenext.Size = new System.Drawing.Size(62, 24);
+            this.bt_pagenext.TabIndex = 22;
+            this.bt_pagenext.Text = "下一页";
+            this.bt_pagenext.UseVisualStyleBackColor = false;
+            this.bt_pagenext.Visible = false;
+            this.bt_pagenext.Click += new System.EventHandler(this.bt_pagenext_Click);
             // 
-            // bt_pagedown
+            // bt_pageprevious
             // 
-            this.bt_pagedown.AutoSize = true;
-            this.bt_pagedown.BackColor = System.Drawing.SystemColors.Control;
-            this.bt_pagedown.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.bt_pagedown.Location = new System.Drawing.Point(160, 6);
-            this.bt_pagedown.Name = "bt_pagedown";
-            this.bt_pagedown.Size = new System.Drawing.Size(62, 24);
-            this.bt_pagedown.TabIndex = 22;
-            this.bt_pagedown.Text = "上一页";
-            this.bt_pagedown.UseVisualStyleBackColor = false;
-            this.bt_pagedown.Visible = false;
-            this.bt_pagedown.Click += new System.EventHandler(this.bt_pagedown_Click);
+            this.bt_pageprevious.AutoSize = true;
+            this.bt_pageprevious.BackColor = System.Drawing.SystemColors.Control;
+            this.bt_pageprevious.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.bt_pageprevious.Location = new System.Drawing.Point(160, 6);
+            this.bt_pageprevious.Name = "bt_pageprevious";
+            this.bt_pageprevious.Size = new System.Drawing.Size(62, 24);
+            this.bt_pageprevious.TabIndex = 22;
+            this.bt_pageprevious.Text = "上一页";
+            this.bt_pageprevious.UseVisualStyleBackColor = false;
+            this.bt_pageprevious.Visible = false;
+            this.bt_pageprevious.Click += new System.EventHandler(this.bt_pageprevious_Click);
             // 
             // lb_page
             // 
@@ -255,8 +255,8 @@ namespace SysFrame
         private System.Windows.Forms.Label lb_endtime;
         private System.Windows.Forms.Label lb_starttime;
         private System.Windows.Forms.Label lb_Text_operator;
-        private System.Windows.Forms.Button bt_pageup;
-        private System.Windows.Forms.Button bt_pagedown;
+        private System.Windows.Forms.Button bt_pagenext;
+        private System.Windows.Forms.Button bt_pageprevious;
         private System.Windows.Forms.Label lb_page;
         private System.Windows.Forms.RichTextBox rtb_content;
         private System.Windows.Forms.Panel panel2;

@@ -164,8 +164,8 @@ namespace SysFrame
             // early, so the flag stays false and the form stays fully transparent.
             if (m_dirMessageData.Count > 1)
             {
-                bt_pageup.Visible = true;
-                bt_pagedown.Visible = true;
+                bt_pagenext.Visible = true;
+                bt_pageprevious.Visible = true;
                 lb_page.Text = string.Format("{0}/{1}", m_iIndex, m_dirMessageData.Count);
                 lb_page.Visible = true;
             }
@@ -199,9 +199,9 @@ namespace SysFrame
         }
 
         /// <summary>
-        /// Despite its name, this button goes to the next message; it stops at the last one.
+        /// Goes to the next message and stops at the last.
         /// </summary>
-        private void bt_pageup_Click(object sender, EventArgs e)
+        private void bt_pagenext_Click(object sender, EventArgs e)
         {
             int iCount =m_dirMessageData.Count;
             if (m_iIndex < iCount)
@@ -216,7 +216,7 @@ namespace SysFrame
         /// <summary>
         /// Goes to the previous message and stops at the first.
         /// </summary>
-        private void bt_pagedown_Click(object sender, EventArgs e)
+        private void bt_pageprevious_Click(object sender, EventArgs e)
         {
             int iCount = m_dirMessageData.Count;
             if (m_iIndex > 1)

@@ -46,14 +46,14 @@ namespace SysFrame.Tests
             Assert.Equal("2026-12-14 09:00:00", Text(form, "lb_endtime"));
             Assert.StartsWith("本系统将于今晚22:00", Text(form, "rtb_content"));
 
-            // 下一页 (bt_pageup) goes on to the last page and no further; 上一页 goes back.
-            Click(form, "bt_pageup");
-            Click(form, "bt_pageup");
+            // 下一页 goes on to the last page and no further; 上一页 goes back.
+            Click(form, "bt_pagenext");
+            Click(form, "bt_pagenext");
             Assert.Equal("3/3", Text(form, "lb_page"));
             Assert.Equal("风险提示", Text(form, "lb_text_title"));
-            Click(form, "bt_pageup");
+            Click(form, "bt_pagenext");
             Assert.Equal("3/3", Text(form, "lb_page"));
-            Click(form, "bt_pagedown");
+            Click(form, "bt_pageprevious");
             Assert.Equal("2/3", Text(form, "lb_page"));
             Assert.Equal("出入金时间调整", Text(form, "lb_text_title"));
 
